@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Jam.Jukai
+{
+	public abstract class MemorySequence : MonoBehaviour
+	{
+		public MemoryName memoryName;
+
+		public abstract void flashBack();
+	}
+}
