@@ -28,7 +28,7 @@ namespace Jam.Jukai
 			_pickRay = logic.currentCam.ScreenPointToRay(Input.mousePosition);
 			_checkHighlight();
 
-			if (logic.stage == StoryStage.Intro)
+			if (logic.stage == StoryStage.SwitchIntro)
 			{
 				if (Input.GetKeyUp(KeyCode.Space))
 					logic.firstTimeChange();
