@@ -46,7 +46,7 @@ namespace Jam.Jukai {
                 }
             }
             else {
-                if (trackIdx != 1) {
+                if (trackIdx == 0) {
                     _switchTo(1);
                 }
             }
