@@ -47,6 +47,7 @@ namespace Jam.Jukai
 						if (_clicked != null)
 						{
 							logic.handleClicking(_clicked, _closeEnough);
+							_clicked.onSelected();
 						}
 					}
 					
