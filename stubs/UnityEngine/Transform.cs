@@ -1,10 +1,10 @@
 // Stand-in for Unity's engine: positions and rotations, with a child following its parent.
 namespace UnityEngine
 {
+    /** Translations are in world space, the only space the game moves in. */
     public enum Space
     {
-        World,
-        Self
+        World
     }
 
     public sealed class Transform : Component
@@ -40,13 +40,13 @@ namespace UnityEngine
             set { localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
         }
 
-        public Vector3 forward => rotation * new Vector3(0, 0, 1);
+        public Vector3 forward => rotation * Vector3.forward;
 
         public Vector3 right => rotation * new Vector3(1, 0, 0);
 
         public void Translate(Vector3 translation, Space relativeTo)
         {
-            position += relativeTo == Space.World ? translation : rotation * translation;
+            position += translation;
         }
 
         /** Turns by Euler angles in degrees, in local space. */
