@@ -162,6 +162,7 @@ namespace Jam.Jukai {
                     e.data.ov = mem.memoryName;
                     e.data.extra = mem;
                     _app.Events.trigger(e);
+                    _app.Events.release(ref e);
 
                     break;
                 }

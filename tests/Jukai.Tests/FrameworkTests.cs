@@ -70,7 +70,8 @@ namespace Jukai.Tests
             int first = 0, second = 0;
             EventHandler one = e => first += e.data.iv;
             events.register(7, one);
-            events.register(7, e => second += e.sender == this ? 1 : 0);
+            GameEvent got = null;
+            events.register(7, e => { got = e; second += e.sender == this ? 1 : 0; });
 
             var ev = events.create(7);
             ev.sender = this;
@@ -81,6 +82,7 @@ namespace Jukai.Tests
             events.unregister(7, one);
             events.trigger(7, this);
             Assert.Equal((5, 2), (first, second));
+            Assert.Same(got, events.create(8));
         }
 
         [Fact]

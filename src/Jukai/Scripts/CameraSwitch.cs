@@ -85,6 +85,7 @@ namespace Jam.Jukai
                 gameEvent.sender = this;
                 gameEvent.data.bv = (_state == State.ToPresent); // true: present, false: past
                 GameApp.Instance.Events.trigger(gameEvent);
+                GameApp.Instance.Events.release(ref gameEvent);
 
                 _state = State.Idle;
             }

@@ -137,6 +137,7 @@ namespace Dratetix.Framework.Core
 			GameEvent e = this.create(id);
 			e.sender = sender;
 			this.trigger(e);			
+			this.release(ref e);
 		}
 
 		private void _allocateEvents(int amount)
