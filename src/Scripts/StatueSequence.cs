@@ -17,6 +17,7 @@ namespace Jam.Jukai {
         }
 
         void OnTriggerEnter(Collider other) {
+            if (inFlashBack) return;
             this.inFlashBack = true;
             GameApp.Instance.Events.trigger(SessionEvent.MemoryBegin, this);
         }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Jam.Jukai.Player;
+using UnityEngine;
 using Xunit;
 
 namespace Jukai.Tests
@@ -87,6 +88,11 @@ namespace Jukai.Tests
             var last = lines.Length - 1;
             Assert.Equal(("3", "none", "0"), (at(lines[last - 2], "track"), at(lines[last - 2], "lit"), at(lines[last - 2], "planes")));
             Assert.Equal(("FlashBack", "3", "2"), (at(lines[last], "stage"), at(lines[last], "track"), at(lines[last], "planes")));
+
+            // out of its sequence and back in after the memory ends, before the sequence hides: no second begin
+            lines = play("site", Intro.Concat(ToStatue).Concat(new[] { "0.1 Space", "0.1", "1", "0.3 W", "30.2", "0.5", "0.2 S", "0.2 W" }).ToArray());
+            Assert.Equal(("Switching", "5.00,1.00,15.00"), (at(lines.Last(), "state"), at(lines.Last(), "pos")));
+            Assert.False(Engine.Objects.First(o => o.name == "StatueSound").GetComponent<AudioSource>().isPlaying);
         }
 
         [Fact]

@@ -18,6 +18,7 @@ namespace Jam.Jukai
 
         private void OnTriggerEnter(Collider other)
         {
+            if (inFlashBack) return;
             inFlashBack = true;
             GameApp.Instance.Events.trigger(1205, this);
         }
