@@ -81,7 +81,7 @@ namespace Jam.Jukai
 
             if (_switchAnim.Completed) // end of switch
             {
-                var gameEvent = GameApp.Instance.Events.create(1102);
+                var gameEvent = GameApp.Instance.Events.create(CameraEvent.SwitchEnd);
                 gameEvent.sender = this;
                 gameEvent.data.bv = (_state == State.ToPresent); // true: present, false: past
                 GameApp.Instance.Events.trigger(gameEvent);

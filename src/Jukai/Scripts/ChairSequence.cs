@@ -20,7 +20,7 @@ namespace Jam.Jukai
         {
             if (inFlashBack) return;
             inFlashBack = true;
-            GameApp.Instance.Events.trigger(1205, this);
+            GameApp.Instance.Events.trigger(SessionEvent.MemoryBegin, this);
         }
 
         private bool canFlashBack = true;
@@ -33,7 +33,7 @@ namespace Jam.Jukai
                 if (_flashBackTicks >= 6f)
                 {
                     canFlashBack = false;
-                    GameApp.Instance.Events.trigger(1206, this);
+                    GameApp.Instance.Events.trigger(SessionEvent.MemoryEnd, this);
                 }
             }
         }

@@ -127,7 +127,7 @@ namespace Jam.Jukai
 			if (!_notifiedFirstInput && _firstInput)
 			{
 				_notifiedFirstInput = true;
-				_app.Events.trigger(1201, this);
+				_app.Events.trigger(SessionEvent.FirstWalkInput, this);
 			}
 		}
 		
