@@ -271,7 +271,7 @@ namespace Jam.Jukai {
         }
 
         void _registerEvents() {
-            _app.Events.register((int)CameraEvent.SwitchEnd, _onCameraSwitchEnd);
+            _app.Events.register(CameraEvent.SwitchEnd, _onCameraSwitchEnd);
             _app.Events.register(SessionEvent.FirstWalkInput, _onFirstWalkInput);
             _app.Events.register(SessionEvent.MemoryTriggered, _onMemoryTriggered);
             _app.Events.register(SessionEvent.MemoryBegin, _onMemoryBegin);

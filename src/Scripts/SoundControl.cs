@@ -27,7 +27,7 @@ namespace Jam.Jukai {
         }
 
         void _registerEvents() {
-             _app.Events.register((int)CameraEvent.SwitchEnd, _onCameraSwitchEnd);
+             _app.Events.register(CameraEvent.SwitchEnd, _onCameraSwitchEnd);
              _app.Events.register(SessionEvent.MemoryTriggered, _onMemoryTriggered);
         }
 
